@@ -1,0 +1,7 @@
+/// <summary>
+/// Late-frame update called through this interface instead of Unity's LateUpdate.
+/// </summary>
+public interface IGameFieldObjectLateUpdateCall
+{
+    void LateUpdateCall();
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// Sends analytics events named after the range a value falls in.
+/// </summary>
+public static class StatisticsEventsController
+{
+    public static void SendPlayerImprovedHighestScore(int newBestScore)
+    {
+        string eventName = "user_hightscore_";
+
+        // Buckets of 10 up to 100: 37 gives "user_hightscore_31-40", while exactly 100 gives
+        // "101-110" and 0 gives "1-10".
+        if (newBestScore <= 100)
+        {
+            eventName += (newBestScore / 10) * 10 + 1;
+            eventName += "-";
+            eventName += (newBestScore / 10 + 1) * 10;
+        }
+        else
+        if (newBestScore <= 1000)
+        {
+            // Buckets of 100 up to 1000: 350 gives "301-400".
+            eventName += (newBestScore / 100) * 100 + 1;
+            eventName += "-";
+            eventName += (newBestScore / 100 + 1) * 100;
+        }
+        else
+        if (newBestScore <= 2000)
+        {
+            eventName += "1001-2000";
+        }
+        else
+        {
+            eventName += "2001+";
+        }
+
+        FacebookController.SendAnalitics(eventName);
+    }
+
+    public static void SendLevelStep(int levelStep)
+    {
+        string eventName = "user_gamestep_";
+
+        if (levelStep <= 100)
+        {
+            // Same bucketing as the score event: 55 gives "user_gamestep_51-60".
+            eventName += (levelStep / 10) * 10 + 1;
+            eventName += "-";
+            eventName += (levelStep / 10 + 1) * 10;
+        }
+        else
+        if (levelStep <= 1000)
+        {
+            eventName += (levelStep / 100) * 100 + 1;
+            eventName += "-";
+            eventName += (levelStep / 100 + 1) * 100;
+        }
+        else
+        {
+            eventName += "1001+";
+        }
+
+        FacebookController.SendAnalitics(eventName);
+    }
+
+    public static void SendStartLevel()
+    {
+        FacebookController.SendAnalitics("user_gameplays"); 
+    }
+
+    public static void SendLevelDuration(float duration)
+    {
+    }
+
+
+}
