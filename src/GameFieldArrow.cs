@@ -32,7 +32,7 @@ public class GameFieldArrow : GameFieldObjectMovingInDirectionBase
     {
         // A rainbow arrow stays available until the next manager update, so it can still be
         // matched during the current pass; other colours drop out at once.
-        if (arrowColor == ArrowColor.Raimbow)
+        if (arrowColor == ArrowColor.Rainbow)
         {
             GameFieldObjectManager.Instance.OnUpdate += DisableOnNextUpdate;
         }

@@ -9,21 +9,21 @@ public static class StatisticsEventsController
     {
         string eventName = "user_hightscore_";
 
-        // Buckets of 10 up to 100: 37 gives "user_hightscore_31-40", while exactly 100 gives
-        // "101-110" and 0 gives "1-10".
+        // Buckets of 10 up to 100, counted from value - 1: 37 gives "user_hightscore_31-40", exactly
+        // 100 gives "91-100" and 0 gives "1-10".
         if (newBestScore <= 100)
         {
-            eventName += (newBestScore / 10) * 10 + 1;
+            eventName += ((newBestScore - 1) / 10) * 10 + 1;
             eventName += "-";
-            eventName += (newBestScore / 10 + 1) * 10;
+            eventName += ((newBestScore - 1) / 10 + 1) * 10;
         }
         else
         if (newBestScore <= 1000)
         {
-            // Buckets of 100 up to 1000: 350 gives "301-400".
-            eventName += (newBestScore / 100) * 100 + 1;
+            // Buckets of 100 up to 1000: 350 gives "301-400" and 1000 gives "901-1000".
+            eventName += ((newBestScore - 1) / 100) * 100 + 1;
             eventName += "-";
-            eventName += (newBestScore / 100 + 1) * 100;
+            eventName += ((newBestScore - 1) / 100 + 1) * 100;
         }
         else
         if (newBestScore <= 2000)
@@ -45,16 +45,16 @@ public static class StatisticsEventsController
         if (levelStep <= 100)
         {
             // Same bucketing as the score event: 55 gives "user_gamestep_51-60".
-            eventName += (levelStep / 10) * 10 + 1;
+            eventName += ((levelStep - 1) / 10) * 10 + 1;
             eventName += "-";
-            eventName += (levelStep / 10 + 1) * 10;
+            eventName += ((levelStep - 1) / 10 + 1) * 10;
         }
         else
         if (levelStep <= 1000)
         {
-            eventName += (levelStep / 100) * 100 + 1;
+            eventName += ((levelStep - 1) / 100) * 100 + 1;
             eventName += "-";
-            eventName += (levelStep / 100 + 1) * 100;
+            eventName += ((levelStep - 1) / 100 + 1) * 100;
         }
         else
         {

@@ -1,0 +1,12 @@
+using Facebook.Unity;
+
+/// <summary>
+/// Sends analytics events as Facebook app events.
+/// </summary>
+public static class FacebookController
+{
+    public static void SendAnalitics(string eventName)
+    {
+        FB.LogAppEvent(eventName);
+    }
+}
