@@ -52,14 +52,11 @@ namespace UnityEngine
             float distance = Distance(current, target);
             return distance <= maxDistanceDelta || distance == 0f ? target : current + (target - current) / distance * maxDistanceDelta;
         }
-
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
 
     public static class Mathf
     {
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-        public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Clamp01(float value) { return Math.Max(0f, Math.Min(1f, value)); }
@@ -188,7 +185,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
             File.WriteAllLines(filePath, Values.Select(pair => pair.Key + "=" + pair.Value));
