@@ -66,12 +66,12 @@ public static class Program
     }
 
     /// <summary>
-    /// The screen point over the centre of world square X, Y.
+    /// The screen point over world point X, Y.
     /// </summary>
     static Vector2 ScreenPoint(string[] words)
     {
         Camera camera = UnityEngine.Object.FindObjectsOfType<Camera>().FirstOrDefault();
-        Vector3 world = new Vector3(int.Parse(words[1]) + 0.5f, int.Parse(words[2]) + 0.5f, 0f);
+        Vector3 world = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
         return camera == null ? new Vector2(0f, 0f) : camera.WorldToScreenPoint(world);
     }
 
