@@ -33,8 +33,7 @@ public class GameManager : MonoBehaviour
         else if (instance != this)
         {
             Debug.LogError("[GameManager:Awake]: There are several GameManager!");
-            // Only the component is destroyed, not its GameObject.
-            Destroy(this);
+            Destroy(gameObject);
         }
     }
 

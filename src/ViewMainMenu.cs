@@ -122,6 +122,7 @@ public class ViewMainMenu : MonoBehaviour_ChangeSkin
     {
         yield return new WaitForEndOfFrame();
 
+        Destroy(screenshotImage.texture);
         screenshotImage.texture = ScreenCapture.CaptureScreenshotAsTexture();
         // The screenshot covers the screen opaquely, and the real skin change underneath is then
         // revealed by fading it over 0.7 seconds.
