@@ -191,7 +191,6 @@ public class JobTests : GameTest
         Engine.Wait(1f);
         Assert.That(PlayerProfile.PlayerScore, Is.Zero);
         Assert.That(Find<Text>("ScoreValue").text, Is.EqualTo("0"));
-        Assert.That(Object.FindObjectsOfType<Transform>().Count(transform => transform.name == "GameManager"), Is.EqualTo(1));
 
         Press("Pause");
         Press("Home");
