@@ -8,14 +8,14 @@ public class GameFieldBoosterBomb : GameFieldObjectMovingInDirectionBase
 {
     public void InitGraphics(GameFieldObjectDirectionOfMoving DirectionOfTravel, eGameSkinType skinType)
     {
-        gameFieldObjectSpriteRenderer.sprite = LoadArrowSprite(DirectionOfTravel, skinType);
+        gameFieldObjectSpriteRenderer.sprite = LoadBoosterBombSprite(DirectionOfTravel, skinType);
 
         directionOfTravel = DirectionOfTravel;
     }
 
     public override void ChangeSkin(eGameSkinType skinType, float transitionTime)
     {
-        gameFieldObjectSpriteRenderer.sprite = LoadArrowSprite(directionOfTravel, skinType);
+        gameFieldObjectSpriteRenderer.sprite = LoadBoosterBombSprite(directionOfTravel, skinType);
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class GameFieldBoosterBomb : GameFieldObjectMovingInDirectionBase
     /// <summary>
     /// The sprite is looked up by skin and direction name; a missing asset leaves the sprite null.
     /// </summary>
-    private Sprite LoadArrowSprite(GameFieldObjectDirectionOfMoving directionOfTravel, eGameSkinType skinType)
+    private Sprite LoadBoosterBombSprite(GameFieldObjectDirectionOfMoving directionOfTravel, eGameSkinType skinType)
     {
         return Resources.Load<Sprite>("Textures/GameField/GameFieldObjects/GameFieldBoosterBomb/BoosterBomb_" + skinType.ToString() + "_" + directionOfTravel + "_Sprite");
     }

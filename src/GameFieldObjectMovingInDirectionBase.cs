@@ -234,14 +234,14 @@ public abstract class GameFieldObjectMovingInDirectionBase : GameFieldObjectBase
     protected virtual void MoveGameFieldObject(float deltaTime)
     {
         Vector3 currentPosition = gameObject.transform.position.ToXYVector3();
-        Vector3 toPositon = GameFieldGrid.Instance.CellPositionToWorldPosition(nextCellPosition);
+        Vector3 toPosition = GameFieldGrid.Instance.CellPositionToWorldPosition(nextCellPosition);
 
-        gameObject.transform.position = Vector3.MoveTowards(currentPosition, toPositon,
+        gameObject.transform.position = Vector3.MoveTowards(currentPosition, toPosition,
             gameFieldObjectMoveSpeed * deltaTime);
 
         // Time left after reaching the target: at speed 20 with a 0.1 s frame and distance 1.5, (2
         // − 1.5) / 20 = 0.025 s. It is negative when the target is not reached yet.
-        float remainDeltaTime = (gameFieldObjectMoveSpeed * deltaTime - Vector3.Distance(currentPosition, toPositon)) / gameFieldObjectMoveSpeed;
+        float remainDeltaTime = (gameFieldObjectMoveSpeed * deltaTime - Vector3.Distance(currentPosition, toPosition)) / gameFieldObjectMoveSpeed;
 
         // Arrival is tested by distance, because MoveTowards lands exactly on the target only when
         // the step covers the distance.

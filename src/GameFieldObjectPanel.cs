@@ -22,7 +22,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin
     /// One screen width in world units, for orthographic size s and aspect w/h equal to 2s·w/h. The
     /// container slides this far to leave the screen during a reload.
     /// </summary>
-    float gameFieldObjectsBlocksContaineroOxOffset;
+    float gameFieldObjectsBlocksContainerOxOffset;
 
     static GameFieldObjectPanel instance = null;
 
@@ -44,7 +44,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin
         float gameFieldBottomPointPosition = -GameFieldGrid.Instance.GetGameFieldSize().y / 2f;
         float cameraBottomPointPosition = -GameFieldCameraController.GameCamera.orthographicSize + GameFieldCameraController.GameCamera.gameObject.transform.position.y;
         gameObject.transform.position = new Vector3(gameObject.transform.position.x, (gameFieldBottomPointPosition + cameraBottomPointPosition) / 2f, gameObject.transform.position.z);
-        gameFieldObjectsBlocksContaineroOxOffset = GameFieldCameraController.GameCamera.orthographicSize * 2f * (Screen.width * 1.0f / Screen.height);
+        gameFieldObjectsBlocksContainerOxOffset = GameFieldCameraController.GameCamera.orthographicSize * 2f * (Screen.width * 1.0f / Screen.height);
     }
 
     public void GenerateGameFieldObjectsBlocks()
@@ -77,7 +77,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin
         LockGameFieldObjectPanel();
         AudioController.PlaySound(eSoundClip.ChangeBlock);
 
-        gameFieldObjectsBlocksContainer.DOLocalMoveX(gameFieldObjectsBlocksContaineroOxOffset, 0.5f).OnComplete(() =>
+        gameFieldObjectsBlocksContainer.DOLocalMoveX(gameFieldObjectsBlocksContainerOxOffset, 0.5f).OnComplete(() =>
         {
             for (int i = 0; i < gameFieldObjectsBlocksList.Count; i++)
             {
@@ -92,7 +92,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin
 
             // Moves the container to the opposite side off screen so the new blocks slide in from
             // the left.
-            gameFieldObjectsBlocksContainer.localPosition = new Vector3(-gameFieldObjectsBlocksContaineroOxOffset, gameFieldObjectsBlocksContainer.localPosition.y, gameFieldObjectsBlocksContainer.localPosition.z);
+            gameFieldObjectsBlocksContainer.localPosition = new Vector3(-gameFieldObjectsBlocksContainerOxOffset, gameFieldObjectsBlocksContainer.localPosition.y, gameFieldObjectsBlocksContainer.localPosition.z);
 
             gameFieldObjectsBlocksContainer.DOLocalMoveX(0f, 0.5f).OnComplete(() =>
             {
@@ -115,10 +115,10 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin
 
     GameFieldObjectsBlockBase CreateGameFieldObjectsBlock()
     {
-        GameObject gameFieldArrow = Instantiate(gameFieldObjectsSquareBlockPrefab);
-        gameFieldArrow.transform.SetParent(gameFieldObjectsBlocksContainer);
+        GameObject gameFieldObjectsBlock = Instantiate(gameFieldObjectsSquareBlockPrefab);
+        gameFieldObjectsBlock.transform.SetParent(gameFieldObjectsBlocksContainer);
 
-        GameFieldObjectsBlockBase gameFieldObjectsBlockScript = gameFieldArrow.GetComponent<GameFieldObjectsBlockBase>();
+        GameFieldObjectsBlockBase gameFieldObjectsBlockScript = gameFieldObjectsBlock.GetComponent<GameFieldObjectsBlockBase>();
 
         gameFieldObjectsBlockScript.Init();
 

@@ -24,9 +24,9 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
     /// These three lists are matched by index: each piece, its preview ghost and its current cell,
     /// which is (−1,−1) when off the grid.
     /// </summary>
-    List<GameFieldObjectBase> gameFiledObjectsList = new List<GameFieldObjectBase>();
-    List<GameFieldObjectBase> gameFiledObjectsFinalPositionPointerList = new List<GameFieldObjectBase>();
-    List<Point> gameFiledObjectPointsList = new List<Point>();
+    List<GameFieldObjectBase> gameFieldObjectsList = new List<GameFieldObjectBase>();
+    List<GameFieldObjectBase> gameFieldObjectsFinalPositionPointerList = new List<GameFieldObjectBase>();
+    List<Point> gameFieldObjectPointsList = new List<Point>();
 
     public override void Init()
     {
@@ -94,15 +94,15 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
 
         gameObject.transform.position = cursorPos + positionOffset;
 
-        for (int i = 0; i < gameFiledObjectsList.Count; i++)
+        for (int i = 0; i < gameFieldObjectsList.Count; i++)
         {
-            if (GameFieldGrid.Instance.PositionIsInGameFieldGrid(gameFiledObjectsList[i].gameObject.transform.position))
+            if (GameFieldGrid.Instance.PositionIsInGameFieldGrid(gameFieldObjectsList[i].gameObject.transform.position))
             {
-                gameFiledObjectPointsList[i] = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFiledObjectsList[i].gameObject.transform.position);
+                gameFieldObjectPointsList[i] = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFieldObjectsList[i].gameObject.transform.position);
             }
             else
             {
-                gameFiledObjectPointsList[i] = new Point(-1, -1);
+                gameFieldObjectPointsList[i] = new Point(-1, -1);
             }
         }
 
@@ -116,13 +116,13 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
     public override void LockGameFieldObjectsBlock()
     {
         boxCollider.enabled = false;
-        gameFiledObjectsList.ForEach(item => item.EnableFinalPositionPointerMode());
+        gameFieldObjectsList.ForEach(item => item.EnableFinalPositionPointerMode());
     }
 
     public override void UnlockGameFieldObjectsBlock()
     {
         boxCollider.enabled = true;
-        gameFiledObjectsList.ForEach(item => item.EnableDisableGameFieldObject(true));
+        gameFieldObjectsList.ForEach(item => item.EnableDisableGameFieldObject(true));
     }
 
     public override void UpdateCall()
@@ -179,14 +179,14 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
     {
         GameFieldManager.Instance.AddLevelStep();
 
-        foreach (GameFieldObjectMovingInDirectionBase item in gameFiledObjectsList)
+        foreach (GameFieldObjectMovingInDirectionBase item in gameFieldObjectsList)
         {
             Point position = GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position);
 
             item.InitData(position);     
         }
 
-        gameFiledObjectsList.Clear();
+        gameFieldObjectsList.Clear();
     }
 
     /// <summary>
@@ -198,11 +198,11 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
         Vector3 result = new Vector3(0f, 0f, -0.5f);
         bool fullyPlacedOnGameField = true;
 
-        for (int i = 0; i < gameFiledObjectPointsList.Count; i++)
+        for (int i = 0; i < gameFieldObjectPointsList.Count; i++)
         {
-            if (gameFiledObjectPointsList[i] != new Point(-1, -1))
+            if (gameFieldObjectPointsList[i] != new Point(-1, -1))
             {
-                result += GameFieldGrid.Instance.CellPositionToWorldPosition(gameFiledObjectPointsList[i]);
+                result += GameFieldGrid.Instance.CellPositionToWorldPosition(gameFieldObjectPointsList[i]);
             }
             else
             {
@@ -213,7 +213,7 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
 
         if (fullyPlacedOnGameField)
         {
-            result = new Vector3(result.x / gameFiledObjectPointsList.Count, result.y / gameFiledObjectPointsList.Count, result.z);
+            result = new Vector3(result.x / gameFieldObjectPointsList.Count, result.y / gameFieldObjectPointsList.Count, result.z);
             dropZoneSprite.gameObject.transform.position = result;
         }
 
@@ -229,11 +229,11 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
     {
         bool canBePlaced = true;
 
-        for (int i = 0; i < gameFiledObjectsList.Count; i++)
+        for (int i = 0; i < gameFieldObjectsList.Count; i++)
         {
-            if (GameFieldGrid.Instance.PointIsInGridRange(gameFiledObjectPointsList[i]))
+            if (GameFieldGrid.Instance.PointIsInGridRange(gameFieldObjectPointsList[i]))
             {
-                if (GameFieldGrid.Instance.GetGameFieldGridCell(gameFiledObjectPointsList[i], true).GameFieldObjectsOnCell.Count > 0)
+                if (GameFieldGrid.Instance.GetGameFieldGridCell(gameFieldObjectPointsList[i], true).GameFieldObjectsOnCell.Count > 0)
                 {
                     canBePlaced = false;
                 }
@@ -263,10 +263,10 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
         {
             List<Point> trailPoints = new List<Point>();
 
-            for (int i = 0; i < gameFiledObjectsFinalPositionPointerList.Count; i++)
+            for (int i = 0; i < gameFieldObjectsFinalPositionPointerList.Count; i++)
             {
-                gameFiledObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(gameFiledObjectPointsList[i]);
-                trailPoints.Add(gameFiledObjectPointsList[i]);
+                gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(gameFieldObjectPointsList[i]);
+                trailPoints.Add(gameFieldObjectPointsList[i]);
             }
 
             bool whileReloop = true;
@@ -274,25 +274,25 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
             {
                 whileReloop = false;
 
-                for (int i = 0; i < gameFiledObjectsFinalPositionPointerList.Count; i++)
+                for (int i = 0; i < gameFieldObjectsFinalPositionPointerList.Count; i++)
                 {
                     bool reloop = true;
                     while (reloop)
                     {
                         reloop = false;
-                        Point pointOfItem = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFiledObjectsFinalPositionPointerList[i].gameObject.transform.position);
+                        Point pointOfItem = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position);
 
-                        Point nextPosition = GameFieldGrid.Instance.GetNearPoint(pointOfItem, (gameFiledObjectsFinalPositionPointerList[i] as GameFieldObjectMovingInDirectionBase).directionOfTravel);
+                        Point nextPosition = GameFieldGrid.Instance.GetNearPoint(pointOfItem, (gameFieldObjectsFinalPositionPointerList[i] as GameFieldObjectMovingInDirectionBase).directionOfTravel);
 
                         // GetGameFieldGridCell with false is used only on cells the ghosts reach.
                         if (nextPosition != pointOfItem
                             && GameFieldGrid.Instance.GetGameFieldGridCell(nextPosition, false).GameFieldObjectsOnCell.Count == 0
-                            && gameFiledObjectsFinalPositionPointerList.TrueForAll(item => GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position) != nextPosition))
+                            && gameFieldObjectsFinalPositionPointerList.TrueForAll(item => GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position) != nextPosition))
                         {
                             whileReloop = true;
                             reloop = true;
 
-                            gameFiledObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(nextPosition);
+                            gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(nextPosition);
                             trailPoints.Add(nextPosition);
                         }
                     }
@@ -313,7 +313,7 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
     {
         if (blockEnableDisableState != value)
         {
-            gameFiledObjectsList.ForEach(item => item.EnableDisableGameFieldObject(value));
+            gameFieldObjectsList.ForEach(item => item.EnableDisableGameFieldObject(value));
             blockEnableDisableState = value;
         }
     }
@@ -360,33 +360,33 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
         item.gameObject.transform.SetParent(gameObject.transform);
         item.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(offset);
 
-        gameFiledObjectsList.Add(item);
-        gameFiledObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position));
+        gameFieldObjectsList.Add(item);
+        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position));
 
         CreateGameFieldObjectFinalPositionPointer(item);
     }
 
     /// <summary>
     /// Makes a matching ghost for the preview; each piece must be an arrow or a bomb, otherwise
-    /// prefab stays null.
+    /// finalPositionPointer stays null.
     /// </summary>
     private void CreateGameFieldObjectFinalPositionPointer(GameFieldObjectMovingInDirectionBase gameFieldObject)
     {
-        GameFieldObjectMovingInDirectionBase prefab = null;
+        GameFieldObjectMovingInDirectionBase finalPositionPointer = null;
 
         if (gameFieldObject is GameFieldArrow)
         {
-            prefab = GameFieldObjectManager.Instance.CreateGameFieldArrow(gameFieldObject.directionOfTravel, (gameFieldObject as GameFieldArrow).arrowColor);
+            finalPositionPointer = GameFieldObjectManager.Instance.CreateGameFieldArrow(gameFieldObject.directionOfTravel, (gameFieldObject as GameFieldArrow).arrowColor);
         }
 
         if (gameFieldObject is GameFieldBoosterBomb)
         {
-            prefab = GameFieldObjectManager.Instance.CreateGameFieldBoosterBomb(gameFieldObject.directionOfTravel);
+            finalPositionPointer = GameFieldObjectManager.Instance.CreateGameFieldBoosterBomb(gameFieldObject.directionOfTravel);
         }
 
-        prefab.gameObject.transform.SetParent(gameFieldObjectsFinalPositionContainer.transform);
-        prefab.EnableFinalPositionPointerMode();
+        finalPositionPointer.gameObject.transform.SetParent(gameFieldObjectsFinalPositionContainer.transform);
+        finalPositionPointer.EnableFinalPositionPointerMode();
 
-        gameFiledObjectsFinalPositionPointerList.Add(prefab);
+        gameFieldObjectsFinalPositionPointerList.Add(finalPositionPointer);
     }
 }

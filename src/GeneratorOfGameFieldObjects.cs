@@ -69,20 +69,20 @@ public class GeneratorOfGameFieldObjects
 
             gameFieldObjectsList.Clear();
 
-            List<Point> avaliablePositionGameFieldObjectsList = new List<Point>();
+            List<Point> availablePositionGameFieldObjectsList = new List<Point>();
             for (int x = 0; x < GameFieldGrid.Instance.CellsInGameField.x; x++)
             {
                 for (int y = 0; y < GameFieldGrid.Instance.CellsInGameField.y; y++)
                 {
-                    avaliablePositionGameFieldObjectsList.Add(new Point(x, y));
+                    availablePositionGameFieldObjectsList.Add(new Point(x, y));
                 }
             }
 
             for (int i = 0; i < count; i++)
             {
                 // Each cell is drawn without replacement, so no two arrows start on the same cell.
-                Point position = avaliablePositionGameFieldObjectsList[UnityEngine.Random.Range(0, avaliablePositionGameFieldObjectsList.Count)];
-                avaliablePositionGameFieldObjectsList.Remove(position);
+                Point position = availablePositionGameFieldObjectsList[UnityEngine.Random.Range(0, availablePositionGameFieldObjectsList.Count)];
+                availablePositionGameFieldObjectsList.Remove(position);
 
                 // Direction takes any enum value; colour starts at 1, so Rainbow (0) is never
                 // generated.
@@ -93,19 +93,19 @@ public class GeneratorOfGameFieldObjects
             // Matches are checked where the arrows come to rest, not where they start.
             List<GameFieldObjectData> gameFieldObjectsFinalPositionList = CalculateGeneratedGameFieldObjectsFinalPosition(gameFieldObjectsList);
 
-            bool isThereAnySuccesClick = false;
+            bool isThereAnyMatch = false;
             foreach (GameFieldObjectData item in gameFieldObjectsFinalPositionList)
             {
                 // A group of three counts the start arrow itself plus two same-coloured
                 // neighbours.
                 if(FindAllNearestAvailableGameFieldObjects(item, gameFieldObjectsFinalPositionList).Count >= 3)
                 {
-                    isThereAnySuccesClick = true;
+                    isThereAnyMatch = true;
                     break;
                 }
             }
 
-            if (isThereAnySuccesClick == false)
+            if (isThereAnyMatch == false)
             {
                 regenerationCompleteSuccess = true;
             }
