@@ -293,7 +293,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin
 
                 // The score popup sits at the average XY position of the group, for example arrows
                 // at x = 0, 1, 2 give a centre at x = 1.
-                centerPosition = centerPosition / (nearestGameFieldObjectList.Count * 1f);
+                centerPosition = centerPosition / nearestGameFieldObjectList.Count;
 
                 ScoreAccrualsAnimation scoreAccrualsAnimation = CreateScoreAccrualsAnimation(scoreAccrualsAnimationPrefab, centerPosition);
                 scoreAccrualsAnimation.SetScoreAccruals(scoreAccruals, matchesOnThisStep);
@@ -352,8 +352,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin
         // runs even for an empty blast, which then adds 0.
         if (scoreAccruals > 0)
         {
-            Vector3 centerPosition = Vector3.zero;
-            centerPosition = ((MonoBehaviour)primaryGameFieldObject).gameObject.transform.position.ToXYVector3();
+            Vector3 centerPosition = primaryGameFieldObject.gameObject.transform.position.ToXYVector3();
 
             ScoreAccrualsAnimation scoreAccrualsAnimation = CreateScoreAccrualsAnimation(scoreAccrualsAnimationPrefab, centerPosition);
             scoreAccrualsAnimation.SetScoreAccruals(scoreAccruals, matchesOnThisStep);
@@ -394,11 +393,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin
     /// </summary>
     int CalculateBlowUpScore(List<GameFieldObjectMovingInDirectionBase> blowUpList)
     {
-        int scoreAccruals = 0;
-
-        scoreAccruals = blowUpList.Count;
-
-        return scoreAccruals;
+        return blowUpList.Count;
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class GameFieldObjectsSquareBlock : GameFieldObjectsBlockBase
         // The collider is two cells wide and four tall, shifted up one cell, so it covers the
         // block and the space below it that is used while dragging.
         boxCollider.size = new Vector3(GameFieldGrid.Instance.GetCellSize().x * 2, GameFieldGrid.Instance.GetCellSize().y * 4, 1);
-        boxCollider.center = new Vector3(0, GameFieldGrid.Instance.GetCellSize().y / 1, 0);
+        boxCollider.center = new Vector3(0, GameFieldGrid.Instance.GetCellSize().y, 0);
 
         dropZoneSprite.gameObject.transform.localScale = new Vector3(2f * GameFieldGrid.Instance.GetCellSize().x / dropZoneSprite.bounds.size.x, 2f * GameFieldGrid.Instance.GetCellSize().y / dropZoneSprite.bounds.size.y, gameObject.transform.localScale.z);
         dropZoneSprite.enabled = false;

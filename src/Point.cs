@@ -44,7 +44,6 @@ public struct Point
 
     public override string ToString()
     {
-        string str = "(" + x + "," + y + ")";
-        return str;
+        return "(" + x + "," + y + ")";
     }
 }

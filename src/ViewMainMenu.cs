@@ -128,7 +128,7 @@ public class ViewMainMenu : MonoBehaviour_ChangeSkin
         // revealed by fading it over 0.7 seconds.
         screenshotImage.color = Color.white;
 
-        screenshotImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.7f);
+        screenshotImage.DOColor(new Color(1f, 1f, 1f, 0f), GameSkinManager.changeSkinTransitionTime);
 
         // Applied instantly underneath the overlay; the -1 also unlocks the skin toggle.
         ChangeSkin(newSkinType, -1);
