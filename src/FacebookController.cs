@@ -5,7 +5,7 @@ using Facebook.Unity;
 /// </summary>
 public static class FacebookController
 {
-    public static void SendAnalitics(string eventName)
+    public static void SendAnalytics(string eventName)
     {
         FB.LogAppEvent(eventName);
     }

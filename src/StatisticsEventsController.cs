@@ -35,7 +35,7 @@ public static class StatisticsEventsController
             eventName += "2001+";
         }
 
-        FacebookController.SendAnalitics(eventName);
+        FacebookController.SendAnalytics(eventName);
     }
 
     public static void SendLevelStep(int levelStep)
@@ -61,12 +61,12 @@ public static class StatisticsEventsController
             eventName += "1001+";
         }
 
-        FacebookController.SendAnalitics(eventName);
+        FacebookController.SendAnalytics(eventName);
     }
 
     public static void SendStartLevel()
     {
-        FacebookController.SendAnalitics("user_gameplays"); 
+        FacebookController.SendAnalytics("user_gameplays"); 
     }
 
     public static void SendLevelDuration(float duration)
