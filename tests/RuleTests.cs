@@ -6,7 +6,7 @@ using static ArrowColor;
 using static GameFieldObjectDirectionOfMoving;
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on.
+/// The rules, branches and error paths that play rests on.
 /// </summary>
 public class RuleTests : GameTest
 {

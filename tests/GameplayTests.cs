@@ -8,9 +8,9 @@ using static ArrowColor;
 using static GameFieldObjectDirectionOfMoving;
 
 /// <summary>
-/// One test a job of the game, played through its scenes.
+/// One test for each thing the game does, played through its scenes.
 /// </summary>
-public class JobTests : GameTest
+public class GameplayTests : GameTest
 {
     [Test]
     public void MainMenuStartsWithStoredBestScoreAndSkin()
